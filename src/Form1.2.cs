@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using WC6Editor.Properties;
 
@@ -172,10 +174,272 @@ namespace WC6Editor
         private CheckBox[] Ribbons => new[] { r1, r2, r3, r4, r5, r6, r7, r8, r9, r10, r11, r12, r13, r14, r15 };
         private static readonly int[] RibbonBits = { 11, 12, 13, 0, 1, 2, 3, 6, 14, 7, 8, 9, 10, 4, 5 };
 
-        private void mainmenuOpen(object sender, EventArgs e) { }
-        private void mainmenuSave(object sender, EventArgs e) { }
-        private void mainmenuExit(object sender, EventArgs e) { }
-        private void CB_WCType_SelectedIndexChanged(object sender, EventArgs e) { }
+        private void mainmenuOpen(object sender, EventArgs e)
+        {
+            if (OpenPKX.ShowDialog() != DialogResult.OK)
+                return;
+            try
+            {
+                OpenCard(OpenPKX.FileName);
+            }
+            catch (InvalidDataException ex)
+            {
+                MessageBox.Show(ex.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void mainmenuSave(object sender, EventArgs e)
+        {
+            if (SavePKX.ShowDialog() == DialogResult.OK)
+                SaveCard(SavePKX.FileName);
+        }
+
+        private void mainmenuExit(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        /// <summary>
+        /// Reads a card file and shows it; a file that is not 264 bytes is refused and the form keeps what it showed.
+        /// </summary>
+        internal void OpenCard(string path)
+        {
+            byte[] data = File.ReadAllBytes(path);
+            if (data.Length != CardSize)
+                throw new InvalidDataException(Path.GetFileName(path) + " is " + data.Length
+                    + " bytes; a .wc6 card is " + CardSize + " bytes.");
+            ShowCard(ReadCard(data));
+            TB_Loaded.Text = Path.GetFileName(path);
+        }
+
+        internal void SaveCard(string path)
+        {
+            File.WriteAllBytes(path, WriteCard(ReadControls()));
+        }
+
+        private const int CardSize = 0x108;
+
+        private static Wondercard ReadCard(byte[] data)
+        {
+            bool isItem = data[0x51] == 1;
+            Wondercard c = new Wondercard
+            {
+                CardID = BitConverter.ToUInt16(data, 0x00),
+                Title = ReadText(data, 0x02, 0x48),
+                DateReceived = BitConverter.ToUInt32(data, 0x4C).ToString(),
+                CardLocation = data[0x50],
+                isItem = isItem,
+                Status = data[0x52],
+                magicFF = data[0x66],
+                TID = isItem ? (ushort)0 : BitConverter.ToUInt16(data, 0x68),
+                Item = isItem ? BitConverter.ToUInt16(data, 0x68) : (ushort)0,
+                SID = BitConverter.ToUInt16(data, 0x6A),
+                Origin = data[0x6C],
+                Quantity = isItem ? BitConverter.ToUInt16(data, 0x70) : (ushort)0,
+                EncryptionConstant = isItem ? 0 : BitConverter.ToUInt32(data, 0x70),
+                X74 = BitConverter.ToUInt16(data, 0x74),
+                Pokeball = data[0x76],
+                HeldItem = BitConverter.ToUInt16(data, 0x78),
+                move1 = BitConverter.ToUInt16(data, 0x7A),
+                move2 = BitConverter.ToUInt16(data, 0x7C),
+                move3 = BitConverter.ToUInt16(data, 0x7E),
+                move4 = BitConverter.ToUInt16(data, 0x80),
+                Species = BitConverter.ToUInt16(data, 0x82),
+                Forme = data[0x84],
+                Nickname = ReadText(data, 0x86, 0x1A),
+                Nature = data[0xA0],
+                Gender = data[0xA1],
+                Ability = data[0xA2],
+                isShiny = data[0xA3],
+                EggLoc = BitConverter.ToUInt16(data, 0xA4),
+                MetLoc = BitConverter.ToUInt16(data, 0xA6),
+                UnusedLevel = data[0xA8],
+                ContestStats = new byte[6],
+                IVs = new byte[6],
+                IVUnsets = new int[6],
+                OTGender = data[0xB5],
+                OTName = ReadText(data, 0xB6, 0x1A),
+                Level = data[0xD0],
+                isEgg = data[0xD1] == 1,
+                magicD4 = BitConverter.ToUInt32(data, 0xD4),
+                PID = BitConverter.ToUInt32(data, 0xD4),
+                EggMove1 = BitConverter.ToUInt16(data, 0xD8),
+                EggMove2 = BitConverter.ToUInt16(data, 0xDA),
+                EggMove3 = BitConverter.ToUInt16(data, 0xDC),
+                EggMove4 = BitConverter.ToUInt16(data, 0xDE),
+            };
+            c.EC = c.EncryptionConstant == 0 ? 0u : 1u;
+            Array.Copy(data, 0xA9, c.ContestStats, 0, 6);
+            for (int i = 0; i < 6; i++)
+            {
+                byte iv = data[0xAF + i];
+                c.IVUnsets[i] = iv == 0xFF ? 1 : iv == 0xFE ? 2 : 0;
+                c.IVs[i] = c.IVUnsets[i] == 0 ? iv : (byte)0;
+            }
+            return c;
+        }
+
+        /// <summary>
+        /// The 264 bytes of a card. An item card leaves the Pokémon bytes zero, with 0xFF for the ball.
+        /// </summary>
+        private static byte[] WriteCard(Wondercard c)
+        {
+            byte[] data = new byte[CardSize];
+            BitConverter.GetBytes(c.CardID).CopyTo(data, 0x00);
+            WriteText(data, 0x02, 0x48, c.Title);
+            uint.TryParse(c.DateReceived, out uint date);
+            BitConverter.GetBytes(date).CopyTo(data, 0x4C);
+            data[0x50] = (byte)c.CardLocation;
+            data[0x51] = (byte)(c.isItem ? 1 : 0);
+            data[0x52] = c.Status;
+            data[0x66] = c.magicFF;
+            data[0x67] = 0xFF;
+            if (c.isItem)
+            {
+                BitConverter.GetBytes(c.Item).CopyTo(data, 0x68);
+                BitConverter.GetBytes(c.Quantity).CopyTo(data, 0x70);
+                data[0x76] = 0xFF;
+                return data;
+            }
+            BitConverter.GetBytes(c.TID).CopyTo(data, 0x68);
+            BitConverter.GetBytes(c.SID).CopyTo(data, 0x6A);
+            data[0x6C] = c.Origin;
+            BitConverter.GetBytes(c.EncryptionConstant).CopyTo(data, 0x70);
+            BitConverter.GetBytes(c.X74).CopyTo(data, 0x74);
+            data[0x76] = c.Pokeball;
+            BitConverter.GetBytes(c.HeldItem).CopyTo(data, 0x78);
+            BitConverter.GetBytes(c.move1).CopyTo(data, 0x7A);
+            BitConverter.GetBytes(c.move2).CopyTo(data, 0x7C);
+            BitConverter.GetBytes(c.move3).CopyTo(data, 0x7E);
+            BitConverter.GetBytes(c.move4).CopyTo(data, 0x80);
+            BitConverter.GetBytes(c.Species).CopyTo(data, 0x82);
+            data[0x84] = c.Forme;
+            WriteText(data, 0x86, 0x1A, c.Nickname);
+            data[0xA0] = c.Nature;
+            data[0xA1] = c.Gender;
+            data[0xA2] = c.Ability;
+            data[0xA3] = c.isShiny;
+            BitConverter.GetBytes(c.EggLoc).CopyTo(data, 0xA4);
+            BitConverter.GetBytes(c.MetLoc).CopyTo(data, 0xA6);
+            data[0xA8] = c.UnusedLevel;
+            c.ContestStats.CopyTo(data, 0xA9);
+            for (int i = 0; i < 6; i++)
+                data[0xAF + i] = c.IVUnsets[i] == 1 ? (byte)0xFF : c.IVUnsets[i] == 2 ? (byte)0xFE : c.IVs[i];
+            data[0xB5] = c.OTGender;
+            WriteText(data, 0xB6, 0x1A, c.OTName);
+            data[0xD0] = c.Level;
+            data[0xD1] = (byte)(c.isEgg ? 1 : 0);
+            BitConverter.GetBytes(c.isShiny == 0 ? c.PID : c.magicD4).CopyTo(data, 0xD4);
+            BitConverter.GetBytes(c.EggMove1).CopyTo(data, 0xD8);
+            BitConverter.GetBytes(c.EggMove2).CopyTo(data, 0xDA);
+            BitConverter.GetBytes(c.EggMove3).CopyTo(data, 0xDC);
+            BitConverter.GetBytes(c.EggMove4).CopyTo(data, 0xDE);
+            return data;
+        }
+
+        /// <summary>
+        /// UTF-16LE text up to the first zero character.
+        /// </summary>
+        private static string ReadText(byte[] data, int offset, int length)
+        {
+            string text = Encoding.Unicode.GetString(data, offset, length);
+            int end = text.IndexOf('\0');
+            return end < 0 ? text : text.Substring(0, end);
+        }
+
+        private static void WriteText(byte[] data, int offset, int length, string text)
+        {
+            byte[] bytes = Encoding.Unicode.GetBytes(text);
+            Array.Copy(bytes, 0, data, offset, Math.Min(bytes.Length, length));
+        }
+
+        /// <summary>
+        /// Reads into the card the values of the controls whose handlers do not keep them as they change.
+        /// </summary>
+        private Wondercard ReadControls()
+        {
+            card.CardID = (ushort)TB_CARDID.Value;
+            card.Title = TB_CARDNAME.Text;
+            card.DateReceived = CAL_MetDate.Value.ToString("yyyyMMdd");
+            card.Status = (byte)CB_Status.SelectedIndex;
+            card.Item = (ushort)ValueOf(CB_Item_Item);
+            card.Quantity = (ushort)NumberOf(TB_Quantity);
+
+            card.Nickname = TB_Nickname.Text;
+            card.Level = (byte)NumberOf(TB_Level);
+            card.Nature = (byte)ValueOf(CB_Nature);
+            card.Ability = (byte)CB_Ability.SelectedIndex;
+            card.HeldItem = (ushort)ValueOf(CB_HeldItem);
+            card.Pokeball = (byte)ValueOf(CB_Ball);
+            card.MetLoc = (ushort)ValueOf(CB_MetLocation);
+            for (int i = 0; i < 6; i++)
+            {
+                card.ContestStats[i] = (byte)NumberOf(ContestBoxes[i]);
+                card.IVs[i] = (byte)NumberOf(IVBoxes[i]);
+            }
+            ushort[] moves = Moves.Concat(RelearnMoves).Select(cb => (ushort)ValueOf(cb)).ToArray();
+            card.move1 = moves[0];
+            card.move2 = moves[1];
+            card.move3 = moves[2];
+            card.move4 = moves[3];
+            card.EggMove1 = moves[4];
+            card.EggMove2 = moves[5];
+            card.EggMove3 = moves[6];
+            card.EggMove4 = moves[7];
+            card.X74 = RibbonBytes();
+
+            card.TID = (ushort)NumberOf(TB_TID);
+            card.SID = (ushort)NumberOf(TB_SID);
+            card.OTName = TB_OT.Text;
+            card.OTGender = (byte)CB_TrainerGender.SelectedIndex;
+            if (card.isShiny == 0)
+                card.PID = HexOf(TB_PID);
+            card.EncryptionConstant = card.EC == 1 ? HexOf(TB_EC) : 0;
+            return card;
+        }
+
+        /// <summary>
+        /// The ribbon bytes as the checkboxes set them; the one bit that no ribbon uses stays as loaded.
+        /// </summary>
+        private ushort RibbonBytes()
+        {
+            int bits = card.X74 & 0x8000;
+            CheckBox[] ribbons = Ribbons;
+            for (int i = 0; i < ribbons.Length; i++)
+                if (ribbons[i].Checked)
+                    bits |= 1 << RibbonBits[i];
+            return (ushort)bits;
+        }
+
+        private static int ValueOf(ComboBox cb)
+        {
+            return cb.SelectedValue is int value ? value : 0;
+        }
+
+        private static int NumberOf(MaskedTextBox tb)
+        {
+            return int.TryParse(tb.Text.Trim(), out int number) ? number : 0;
+        }
+
+        /// <summary>
+        /// The value of a fixed PID or EC box; an empty box first gets a random value.
+        /// </summary>
+        private static uint HexOf(TextBox tb)
+        {
+            if (tb.Text.Length == 0)
+            {
+                byte[] bytes = new byte[4];
+                rand.NextBytes(bytes);
+                tb.Text = BitConverter.ToUInt32(bytes, 0).ToString("X8");
+            }
+            return Convert.ToUInt32(tb.Text, 16);
+        }
+
+        private void CB_WCType_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            card.isItem = CB_WCType.SelectedIndex == 1;
+        }
+
         /// <summary>
         /// Keeps the species chosen and lists its forms; the form list is open only where there is a choice.
         /// </summary>
@@ -197,24 +461,56 @@ namespace WC6Editor
         }
 
         private void updateNickname(object sender, EventArgs e) { }
-        private void CB_OTGender_SelectedIndexChanged(object sender, EventArgs e) { }
+        private void CB_OTGender_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            card.Gender = (byte)CB_Gender.SelectedIndex;
+        }
         private void validateLevel(object sender, EventArgs e) { }
         private void updateContest(object sender, EventArgs e) { }
-        private void CB_HPIV_SelectedIndexChanged(object sender, EventArgs e) { }
-        private void CB_ATKIV_SelectedIndexChanged(object sender, EventArgs e) { }
-        private void CB_DEFIV_SelectedIndexChanged(object sender, EventArgs e) { }
-        private void CB_SPAIV_SelectedIndexChanged(object sender, EventArgs e) { }
-        private void CB_SPDIV_SelectedIndexChanged(object sender, EventArgs e) { }
-        private void CB_SPEIV_SelectedIndexChanged(object sender, EventArgs e) { }
+        private void CB_HPIV_SelectedIndexChanged(object sender, EventArgs e) { SetIVType(0); }
+        private void CB_ATKIV_SelectedIndexChanged(object sender, EventArgs e) { SetIVType(1); }
+        private void CB_DEFIV_SelectedIndexChanged(object sender, EventArgs e) { SetIVType(2); }
+        private void CB_SPEIV_SelectedIndexChanged(object sender, EventArgs e) { SetIVType(3); }
+        private void CB_SPAIV_SelectedIndexChanged(object sender, EventArgs e) { SetIVType(4); }
+        private void CB_SPDIV_SelectedIndexChanged(object sender, EventArgs e) { SetIVType(5); }
+
+        /// <summary>
+        /// Keeps an IV's type (in the card's order): 0 fixed, 1 random, 2 random but sure to be 31.
+        /// </summary>
+        private void SetIVType(int stat)
+        {
+            card.IVUnsets[stat] = IVTypes[stat].SelectedIndex;
+        }
+
         private void UpdateIVs(object sender, EventArgs e) { }
         private void updateTIDSID(object sender, EventArgs e) { }
-        private void CB_PID_SelectedIndexChanged(object sender, EventArgs e) { }
-        private void CB_EC_SelectedIndexChanged(object sender, EventArgs e) { }
+        private void CB_PID_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            card.isShiny = (byte)CB_PID.SelectedIndex;
+        }
+
+        private void CB_EC_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            card.EC = (uint)CB_EC.SelectedIndex;
+        }
+
         private void TB_PID_TextChanged(object sender, EventArgs e) { }
         private void TB_EC_TextChanged(object sender, EventArgs e) { }
-        private void CB_EggStatus_CheckedChanged(object sender, EventArgs e) { }
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e) { }
-        private void magic66_TextChanged(object sender, EventArgs e) { }
+        private void CB_EggStatus_CheckedChanged(object sender, EventArgs e)
+        {
+            card.isEgg = CB_EggStatus.Checked;
+        }
+
+        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            card.CardLocation = (ushort)CB_Location.SelectedIndex;
+        }
+
+        private void magic66_TextChanged(object sender, EventArgs e)
+        {
+            byte.TryParse(magic66.Text, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out card.magicFF);
+        }
+
         private void label12_Click(object sender, EventArgs e) { }
         private void validateComboBox(object sender, CancelEventArgs e) { }
         private void validateComboBox2(object sender, EventArgs e) { }
