@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -418,7 +419,7 @@ namespace WC6Editor
 
         private static int NumberOf(MaskedTextBox tb)
         {
-            return int.TryParse(tb.Text.Trim(), out int number) ? number : 0;
+            return int.TryParse(tb.Text.Replace(tb.PromptChar, ' ').Trim(), out int number) ? number : 0;
         }
 
         /// <summary>
@@ -435,9 +436,14 @@ namespace WC6Editor
             return Convert.ToUInt32(tb.Text, 16);
         }
 
+        /// <summary>
+        /// Keeps the card type, and opens the boxes of that type only.
+        /// </summary>
         private void CB_WCType_SelectedIndexChanged(object sender, EventArgs e)
         {
             card.isItem = CB_WCType.SelectedIndex == 1;
+            StatsBox.Enabled = OTBox.Enabled = MoveBox.Enabled = RelearnBox.Enabled = !card.isItem;
+            CB_ITEMINFO.Enabled = card.isItem;
         }
 
         /// <summary>
@@ -460,13 +466,32 @@ namespace WC6Editor
                 card.Forme = (byte)CB_Form.SelectedIndex;
         }
 
-        private void updateNickname(object sender, EventArgs e) { }
+        private void updateNickname(object sender, EventArgs e)
+        {
+            TB_Nickname.Text = CB_Species.Text;
+        }
+
         private void CB_OTGender_SelectedIndexChanged(object sender, EventArgs e)
         {
             card.Gender = (byte)CB_Gender.SelectedIndex;
         }
-        private void validateLevel(object sender, EventArgs e) { }
-        private void updateContest(object sender, EventArgs e) { }
+
+        private void validateLevel(object sender, EventArgs e) { Limit(sender, 100); }
+        private void updateContest(object sender, EventArgs e) { Limit(sender, 255); }
+        private void UpdateIVs(object sender, EventArgs e) { Limit(sender, 31); }
+        private void updateTIDSID(object sender, EventArgs e) { Limit(sender, 65535); }
+
+        /// <summary>
+        /// Turns a number typed over a box's limit into the limit, once the key press is over: Mono's
+        /// MaskedTextBox puts the typed text back after its TextChanged handlers.
+        /// </summary>
+        private void Limit(object sender, int max)
+        {
+            MaskedTextBox tb = (MaskedTextBox)sender;
+            if (NumberOf(tb) > max)
+                BeginInvoke(new Action(() => tb.Text = max.ToString()));
+        }
+
         private void CB_HPIV_SelectedIndexChanged(object sender, EventArgs e) { SetIVType(0); }
         private void CB_ATKIV_SelectedIndexChanged(object sender, EventArgs e) { SetIVType(1); }
         private void CB_DEFIV_SelectedIndexChanged(object sender, EventArgs e) { SetIVType(2); }
@@ -480,22 +505,41 @@ namespace WC6Editor
         private void SetIVType(int stat)
         {
             card.IVUnsets[stat] = IVTypes[stat].SelectedIndex;
+            IVBoxes[stat].Enabled = card.IVUnsets[stat] == 0;
         }
 
-        private void UpdateIVs(object sender, EventArgs e) { }
-        private void updateTIDSID(object sender, EventArgs e) { }
         private void CB_PID_SelectedIndexChanged(object sender, EventArgs e)
         {
             card.isShiny = (byte)CB_PID.SelectedIndex;
+            TB_PID.ReadOnly = card.isShiny != 0;
+            if (card.isShiny == 0)
+                HexOf(TB_PID);
         }
 
         private void CB_EC_SelectedIndexChanged(object sender, EventArgs e)
         {
             card.EC = (uint)CB_EC.SelectedIndex;
+            TB_EC.ReadOnly = card.EC != 1;
+            if (card.EC == 1)
+                HexOf(TB_EC);
         }
 
-        private void TB_PID_TextChanged(object sender, EventArgs e) { }
-        private void TB_EC_TextChanged(object sender, EventArgs e) { }
+        private void TB_PID_TextChanged(object sender, EventArgs e) { KeepHex(TB_PID); }
+        private void TB_EC_TextChanged(object sender, EventArgs e) { KeepHex(TB_EC); }
+
+        /// <summary>
+        /// Keeps only the hexadecimal digits of a PID or EC box, 8 at most.
+        /// </summary>
+        private static void KeepHex(TextBox tb)
+        {
+            string hex = new string(tb.Text.Where(Uri.IsHexDigit).Take(8).ToArray());
+            if (hex != tb.Text)
+            {
+                tb.Text = hex;
+                tb.SelectionStart = hex.Length;
+            }
+        }
+
         private void CB_EggStatus_CheckedChanged(object sender, EventArgs e)
         {
             card.isEgg = CB_EggStatus.Checked;
@@ -511,10 +555,38 @@ namespace WC6Editor
             byte.TryParse(magic66.Text, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out card.magicFF);
         }
 
-        private void label12_Click(object sender, EventArgs e) { }
-        private void validateComboBox(object sender, CancelEventArgs e) { }
-        private void validateComboBox2(object sender, EventArgs e) { }
-        private void removedropCB(object sender, KeyEventArgs e) { }
+        /// <summary>
+        /// Shows or hides the raw ribbon bytes, 0x74 then 0x75, as the checkboxes set them.
+        /// </summary>
+        private void label12_Click(object sender, EventArgs e)
+        {
+            ushort bytes = RibbonBytes();
+            TB_X74.Text = (bytes & 0xFF).ToString("X2") + (bytes >> 8).ToString("X2");
+            label14.Visible = TB_X74.Visible = !TB_X74.Visible;
+        }
+
+        /// <summary>
+        /// Marks a list whose text is none of its entries, and selects the entry that a typed text names.
+        /// </summary>
+        private void validateComboBox(object sender, CancelEventArgs e)
+        {
+            ComboBox cb = (ComboBox)sender;
+            int index = cb.FindStringExact(cb.Text);
+            if (index >= 0 && (cb.SelectedIndex < 0 || cb.GetItemText(cb.SelectedItem) != cb.Text))
+                cb.SelectedIndex = index;
+            cb.BackColor = index < 0 ? Color.DarkSalmon : SystemColors.Window;
+        }
+
+        private void validateComboBox2(object sender, EventArgs e)
+        {
+            validateComboBox(sender, null);
+        }
+
+        private void removedropCB(object sender, KeyEventArgs e)
+        {
+            ((ComboBox)sender).DroppedDown = false;
+        }
+
         private void label2_Click(object sender, EventArgs e) { }
         private void label9_Click(object sender, EventArgs e) { }
         private void StatsBox_Enter(object sender, EventArgs e) { }

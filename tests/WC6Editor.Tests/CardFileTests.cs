@@ -9,8 +9,6 @@ namespace WC6Editor.Tests
 {
     public class CardFileTests : FormTest
     {
-        private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-
         /// <summary>
         /// Writes a card of the format note's layout, every other byte zero.
         /// </summary>
@@ -81,13 +79,6 @@ namespace WC6Editor.Tests
             string path = Path.Combine(folder, name);
             File.WriteAllBytes(path, data);
             return path;
-        }
-
-        private byte[] Saved()
-        {
-            string path = Path.Combine(folder, "saved.wc6");
-            form.SaveCard(path);
-            return File.ReadAllBytes(path);
         }
 
         [Fact]
