@@ -22,7 +22,8 @@ namespace WC6Editor.Tests
             Get<ComboBox>("CB_WCType").SelectedIndex = 0;
             Assert.True(Get<GroupBox>("StatsBox").Enabled);
             Assert.False(Get<GroupBox>("CB_ITEMINFO").Enabled);
-            Assert.Equal(new byte[] { 0, 25 }, new[] { Saved()[0x51], Saved()[0x82] });
+            byte[] pokemon = Saved();
+            Assert.Equal(new byte[] { 0, 25 }, new[] { pokemon[0x51], pokemon[0x82] });
         }
 
         [Fact]
@@ -33,7 +34,8 @@ namespace WC6Editor.Tests
             Assert.True(forms.Enabled);
             Assert.Equal(7, forms.Items.Count);
             forms.SelectedIndex = 3;
-            Assert.Equal(new byte[] { 25, 3 }, new[] { Saved()[0x82], Saved()[0x84] });
+            byte[] saved = Saved();
+            Assert.Equal(new byte[] { 25, 3 }, new[] { saved[0x82], saved[0x84] });
 
             species.SelectedValue = 1;
             Assert.False(forms.Enabled);
