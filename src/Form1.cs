@@ -518,7 +518,7 @@ namespace WC6Editor
             Menu_Save.Text = "&Save as...";
             Menu_Save.Click += new System.EventHandler(mainmenuSave);
             Menu_Exit.Name = "Menu_Exit";
-            Menu_Exit.ShortcutKeys = ((Keys)((Keys.Control | Keys.X)));
+            Menu_Exit.ShortcutKeys = ((Keys)((Keys.Control | Keys.Q)));
             Menu_Exit.ShowShortcutKeys = false;
             Menu_Exit.Size = new System.Drawing.Size(114, 22);
             Menu_Exit.Text = "&Exit";

@@ -154,6 +154,22 @@ namespace WC6Editor.Tests
         }
 
         [Fact]
+        public void CutIsLeftToTheTextBoxAndExitHasItsOwnShortcut()
+        {
+            TextBox name = Get<TextBox>("TB_CARDNAME");
+            name.Focus();
+            Func<Keys, bool> press = keys => (bool)typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(name, new object[] { Message.Create(name.Handle, 0x100, (IntPtr)(keys & Keys.KeyCode), IntPtr.Zero), keys });
+
+            Assert.False(press(Keys.Control | Keys.X));
+            Application.DoEvents();
+            Assert.False(form.IsDisposed);
+            Assert.True(press(Keys.Control | Keys.Q));
+            Application.DoEvents();
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
         public void ResetAfterAnOpenGivesBackTheDefaultCard()
         {
             byte[] atStart = Saved();
