@@ -34,10 +34,12 @@ namespace WC6Editor
             forms = Resources.text_Forms_en.Split('\n');
             string[] items = Resources.text_Items_en.Split('\n');
             SetList(CB_Species, Entries(Resources.text_Species_en, 0));
+            var moves = Entries(Resources.text_Moves_en, 0).ToList();
             foreach (ComboBox cb in Moves.Concat(RelearnMoves))
-                SetList(cb, Entries(Resources.text_Moves_en, 0));
-            SetList(CB_HeldItem, Entries(Resources.text_Items_en, 0));
-            SetList(CB_Item_Item, Entries(Resources.text_Items_en, 0));
+                SetList(cb, moves);
+            var itemEntries = Entries(Resources.text_Items_en, 0).ToList();
+            SetList(CB_HeldItem, itemEntries);
+            SetList(CB_Item_Item, itemEntries);
             // Balls 1-16 are items 1-16, balls 17-24 items 492-499, ball 25 item 576.
             SetList(CB_Ball, Enumerable.Range(1, 25).Select(ball =>
                 new KeyValuePair<string, int>(items[ball <= 16 ? ball : ball <= 24 ? ball + 475 : 576], ball)));
