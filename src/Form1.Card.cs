@@ -71,7 +71,7 @@ namespace WC6Editor
             ShowCard(new Wondercard
             {
                 Title = "", DateReceived = "", Nickname = "", OTName = "",
-                magicFF = 0xFF, Pokeball = 1, Nature = 0xFF, isShiny = 1,
+                magicFF = 0xFF, Pokeball = 1, Nature = 0xFF, PIDType = 1,
                 ContestStats = new byte[6], IVs = new byte[6], IVUnsets = new[] { 1, 1, 1, 1, 1, 1 },
             });
             TB_Loaded.Text = "(Default)";
@@ -124,10 +124,10 @@ namespace WC6Editor
             TB_SID.Text = c.SID.ToString();
             TB_OT.Text = c.OTName;
             SetIndex(CB_TrainerGender, c.OTGender);
-            TB_PID.Text = c.isShiny == 0 ? c.PID.ToString("X8") : "";
-            SetIndex(CB_PID, c.isShiny);
-            TB_EC.Text = c.EC == 1 ? c.EncryptionConstant.ToString("X8") : "";
-            SetIndex(CB_EC, (int)c.EC);
+            TB_PID.Text = c.PIDType == 0 ? c.PID.ToString("X8") : "";
+            SetIndex(CB_PID, c.PIDType);
+            TB_EC.Text = c.ECType == 1 ? c.EncryptionConstant.ToString("X8") : "";
+            SetIndex(CB_EC, (int)c.ECType);
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace WC6Editor
                 Nature = data[0xA0],
                 Gender = data[0xA1],
                 Ability = data[0xA2],
-                isShiny = data[0xA3],
+                PIDType = data[0xA3],
                 EggLoc = BitConverter.ToUInt16(data, 0xA4),
                 MetLoc = BitConverter.ToUInt16(data, 0xA6),
                 UnusedLevel = data[0xA8],
@@ -271,7 +271,7 @@ namespace WC6Editor
                 EggMove3 = BitConverter.ToUInt16(data, 0xDC),
                 EggMove4 = BitConverter.ToUInt16(data, 0xDE),
             };
-            c.EC = c.EncryptionConstant == 0 ? 0u : 1u;
+            c.ECType = c.EncryptionConstant == 0 ? 0u : 1u;
             Array.Copy(data, 0xA9, c.ContestStats, 0, 6);
             for (int i = 0; i < 6; i++)
             {
@@ -321,7 +321,7 @@ namespace WC6Editor
             data[0xA0] = c.Nature;
             data[0xA1] = c.Gender;
             data[0xA2] = c.Ability;
-            data[0xA3] = c.isShiny;
+            data[0xA3] = c.PIDType;
             BitConverter.GetBytes(c.EggLoc).CopyTo(data, 0xA4);
             BitConverter.GetBytes(c.MetLoc).CopyTo(data, 0xA6);
             data[0xA8] = c.UnusedLevel;
@@ -332,7 +332,7 @@ namespace WC6Editor
             WriteText(data, 0xB6, 0x1A, c.OTName);
             data[0xD0] = c.Level;
             data[0xD1] = (byte)(c.isEgg ? 1 : 0);
-            BitConverter.GetBytes(c.isShiny == 0 ? c.PID : c.magicD4).CopyTo(data, 0xD4);
+            BitConverter.GetBytes(c.PIDType == 0 ? c.PID : c.magicD4).CopyTo(data, 0xD4);
             BitConverter.GetBytes(c.EggMove1).CopyTo(data, 0xD8);
             BitConverter.GetBytes(c.EggMove2).CopyTo(data, 0xDA);
             BitConverter.GetBytes(c.EggMove3).CopyTo(data, 0xDC);
@@ -395,9 +395,9 @@ namespace WC6Editor
             card.SID = (ushort)NumberOf(TB_SID);
             card.OTName = TB_OT.Text;
             card.OTGender = (byte)CB_TrainerGender.SelectedIndex;
-            if (card.isShiny == 0)
+            if (card.PIDType == 0)
                 card.PID = HexOf(TB_PID);
-            card.EncryptionConstant = card.EC == 1 ? HexOf(TB_EC) : 0;
+            card.EncryptionConstant = card.ECType == 1 ? HexOf(TB_EC) : 0;
             return card;
         }
 
@@ -512,17 +512,17 @@ namespace WC6Editor
 
         private void CB_PID_SelectedIndexChanged(object sender, EventArgs e)
         {
-            card.isShiny = (byte)CB_PID.SelectedIndex;
-            TB_PID.ReadOnly = card.isShiny != 0;
-            if (card.isShiny == 0)
+            card.PIDType = (byte)CB_PID.SelectedIndex;
+            TB_PID.ReadOnly = card.PIDType != 0;
+            if (card.PIDType == 0)
                 HexOf(TB_PID);
         }
 
         private void CB_EC_SelectedIndexChanged(object sender, EventArgs e)
         {
-            card.EC = (uint)CB_EC.SelectedIndex;
-            TB_EC.ReadOnly = card.EC != 1;
-            if (card.EC == 1)
+            card.ECType = (uint)CB_EC.SelectedIndex;
+            TB_EC.ReadOnly = card.ECType != 1;
+            if (card.ECType == 1)
                 HexOf(TB_EC);
         }
 
@@ -641,9 +641,9 @@ namespace WC6Editor
         public ushort EggMove2;
         public ushort EggMove3;
         public ushort EggMove4;
-        public byte isShiny;
+        public byte PIDType;
         public string Nickname;
         public uint PID;
-        public uint EC;
+        public uint ECType;
     }
 }
