@@ -473,7 +473,7 @@ namespace WC6Editor
             TB_Nickname.Text = CB_Species.Text;
         }
 
-        private void CB_OTGender_SelectedIndexChanged(object sender, EventArgs e)
+        private void CB_Gender_SelectedIndexChanged(object sender, EventArgs e)
         {
             card.Gender = (byte)CB_Gender.SelectedIndex;
         }
@@ -547,7 +547,7 @@ namespace WC6Editor
             card.isEgg = CB_EggStatus.Checked;
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void CB_Location_SelectedIndexChanged(object sender, EventArgs e)
         {
             card.CardLocation = (ushort)CB_Location.SelectedIndex;
         }

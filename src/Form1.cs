@@ -478,7 +478,7 @@ namespace WC6Editor
             CB_Gender.Name = "CB_Gender";
             CB_Gender.Size = new System.Drawing.Size(74, 21);
             CB_Gender.TabIndex = 70;
-            CB_Gender.SelectedIndexChanged += new System.EventHandler(CB_OTGender_SelectedIndexChanged);
+            CB_Gender.SelectedIndexChanged += new System.EventHandler(CB_Gender_SelectedIndexChanged);
             label9.Location = new System.Drawing.Point(5, 223);
             label9.Name = "label9";
             label9.Size = new System.Drawing.Size(29, 13);
@@ -1186,7 +1186,7 @@ namespace WC6Editor
             CB_Location.Name = "CB_Location";
             CB_Location.Size = new System.Drawing.Size(305, 21);
             CB_Location.TabIndex = 71;
-            CB_Location.SelectedIndexChanged += new System.EventHandler(comboBox1_SelectedIndexChanged);
+            CB_Location.SelectedIndexChanged += new System.EventHandler(CB_Location_SelectedIndexChanged);
             TB_X74.Location = new System.Drawing.Point(313, 143);
             TB_X74.Name = "TB_X74";
             TB_X74.ReadOnly = true;
