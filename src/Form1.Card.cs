@@ -445,7 +445,7 @@ namespace WC6Editor
         {
             card.isItem = CB_WCType.SelectedIndex == 1;
             StatsBox.Enabled = OTBox.Enabled = MoveBox.Enabled = RelearnBox.Enabled = !card.isItem;
-            CB_ITEMINFO.Enabled = card.isItem;
+            ItemBox.Enabled = card.isItem;
         }
 
         /// <summary>

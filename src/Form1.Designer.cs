@@ -168,7 +168,7 @@ namespace WC6Editor
         private Label label3;
         private NumericUpDown TB_CARDID;
         private Label label2;
-        private GroupBox CB_ITEMINFO;
+        private GroupBox ItemBox;
         private MaskedTextBox TB_Quantity;
         private Label label8;
         private Label label7;

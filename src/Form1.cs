@@ -158,7 +158,7 @@ namespace WC6Editor
             label3 = new Label();
             TB_CARDID = new NumericUpDown();
             label2 = new Label();
-            CB_ITEMINFO = new GroupBox();
+            ItemBox = new GroupBox();
             TB_Quantity = new MaskedTextBox();
             label8 = new Label();
             label7 = new Label();
@@ -173,7 +173,7 @@ namespace WC6Editor
             StatsBox.SuspendLayout();
             MetadataBox.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(TB_CARDID)).BeginInit();
-            CB_ITEMINFO.SuspendLayout();
+            ItemBox.SuspendLayout();
             SuspendLayout();
 
             TB_Sheen.BorderStyle = BorderStyle.FixedSingle;
@@ -1271,17 +1271,17 @@ namespace WC6Editor
             label2.TextAlign = ContentAlignment.MiddleRight;
             label2.Click += new EventHandler(label2_Click);
 
-            CB_ITEMINFO.Controls.Add(TB_Quantity);
-            CB_ITEMINFO.Controls.Add(label8);
-            CB_ITEMINFO.Controls.Add(label7);
-            CB_ITEMINFO.Controls.Add(CB_Item_Item);
+            ItemBox.Controls.Add(TB_Quantity);
+            ItemBox.Controls.Add(label8);
+            ItemBox.Controls.Add(label7);
+            ItemBox.Controls.Add(CB_Item_Item);
 
-            CB_ITEMINFO.Location = new System.Drawing.Point(12, 202);
-            CB_ITEMINFO.Name = "CB_ITEMINFO";
-            CB_ITEMINFO.Size = new System.Drawing.Size(376, 191);
-            CB_ITEMINFO.TabIndex = 18;
-            CB_ITEMINFO.TabStop = false;
-            CB_ITEMINFO.Text = "Item Wondercard Information";
+            ItemBox.Location = new System.Drawing.Point(12, 202);
+            ItemBox.Name = "ItemBox";
+            ItemBox.Size = new System.Drawing.Size(376, 191);
+            ItemBox.TabIndex = 18;
+            ItemBox.TabStop = false;
+            ItemBox.Text = "Item Wondercard Information";
             TB_Quantity.BorderStyle = BorderStyle.FixedSingle;
             TB_Quantity.Location = new System.Drawing.Point(121, 85);
             TB_Quantity.Mask = "000";
@@ -1335,7 +1335,7 @@ namespace WC6Editor
             Controls.Add(B_Reset);
             Controls.Add(TB_Loaded);
             Controls.Add(label15);
-            Controls.Add(CB_ITEMINFO);
+            Controls.Add(ItemBox);
             Controls.Add(MetadataBox);
             Controls.Add(ThankYouBrabenix);
             Controls.Add(StatsBox);
@@ -1361,8 +1361,8 @@ namespace WC6Editor
             MetadataBox.ResumeLayout(false);
             MetadataBox.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(TB_CARDID)).EndInit();
-            CB_ITEMINFO.ResumeLayout(false);
-            CB_ITEMINFO.PerformLayout();
+            ItemBox.ResumeLayout(false);
+            ItemBox.PerformLayout();
             ResumeLayout(false);
             PerformLayout();
         }

@@ -15,13 +15,13 @@ namespace WC6Editor.Tests
             Get<ComboBox>("CB_Species").SelectedValue = 25;
             Get<ComboBox>("CB_WCType").SelectedIndex = 1;
             Assert.Equal(new[] { false, false, false, false, true },
-                new[] { "StatsBox", "OTBox", "MoveBox", "RelearnBox", "CB_ITEMINFO" }.Select(n => Get<Control>(n).Enabled));
+                new[] { "StatsBox", "OTBox", "MoveBox", "RelearnBox", "ItemBox" }.Select(n => Get<Control>(n).Enabled));
             byte[] item = Saved();
             Assert.Equal(new byte[] { 1, 0xFF, 0 }, new[] { item[0x51], item[0x76], item[0x82] });
 
             Get<ComboBox>("CB_WCType").SelectedIndex = 0;
             Assert.True(Get<GroupBox>("StatsBox").Enabled);
-            Assert.False(Get<GroupBox>("CB_ITEMINFO").Enabled);
+            Assert.False(Get<GroupBox>("ItemBox").Enabled);
             byte[] pokemon = Saved();
             Assert.Equal(new byte[] { 0, 25 }, new[] { pokemon[0x51], pokemon[0x82] });
         }
